@@ -206,7 +206,7 @@ public class AudioManger : MonoBehaviour {
         }
     }
     
-    public void SetAudioMute(bool mute) {
+    public void SetMusicMute(bool mute) {
         if (m_audioSourceBGM)
         {
             if (mute)
@@ -222,7 +222,7 @@ public class AudioManger : MonoBehaviour {
         }
     }
 
-    public void SetMusicMute(bool mute) {
+    public void SetAudioMute(bool mute) {
         if (m_audioSource)
         {
             if (mute)

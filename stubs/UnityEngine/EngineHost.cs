@@ -202,7 +202,20 @@ namespace UnityEngine
         {
             if (c.m_destroyed) return;
             MethodInfo m = c.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
-            if (m != null) m.Invoke(c, null);
+            if (m != null) Invoke(c, m);
+        }
+
+        /// <summary>As the engine does, an exception in a script is logged and the frame goes on.</summary>
+        internal static void Invoke(Component c, MethodInfo m, params object[] args)
+        {
+            try
+            {
+                m.Invoke(c, m.GetParameters().Length == 0 ? null : args);
+            }
+            catch (TargetInvocationException e)
+            {
+                Debug.Log(e.InnerException.GetType().Name + ": " + e.InnerException.Message);
+            }
         }
 
         /// <summary>Awake (once) and OnEnable for the component, if it is active and enabled.</summary>

@@ -122,11 +122,15 @@ namespace UnityEngine
 
         public void SendMessage(string methodName, object value)
         {
+            bool received = false;
             foreach (Component c in m_components.ToArray())
             {
                 MethodInfo m = c.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (m != null) m.Invoke(c, new[] { value });
+                if (m == null) continue;
+                received = true;
+                EngineHost.Invoke(c, m, value);
             }
+            if (!received) Debug.Log("SendMessage " + methodName + " has no receiver!");
         }
     }
 
