@@ -6,10 +6,7 @@ public class DataAndGoldTests
     [Fact]
     public void GameDataReadsTheFourTablesWhenItWakes()
     {
-        Player.Restart();
-        EngineHost.RegisterScene("Data", () => EngineHost.Create("GameData", null, typeof(GameData)));
-        EngineHost.LoadScene("Data");
-
+        Player.Start();
         GameData data = GameData.Instance;
         Assert.Equal(3, data.m_dataLD.Length);
         Assert.Equal(2, data.m_dataID.Length);
@@ -29,8 +26,8 @@ public class DataAndGoldTests
     [Fact]
     public void GoldStartsAt50AndSpendingNeedsEnough()
     {
-        Player.Restart();
-        GoldManager gold = new GameObject("GoldManager").AddComponent<GoldManager>();
+        Player.Start();
+        GoldManager gold = GoldManager.Instance;
         Assert.Equal(50, gold.GetGold());
         gold.DecreaseGold(20);
         Assert.Equal(30, gold.GetGold());
@@ -41,5 +38,31 @@ public class DataAndGoldTests
         gold.AddGold(7);
         gold.SetGold(gold.GetGold() + 1);
         Assert.Equal(8, gold.GetGold());
+    }
+
+    [Fact]
+    public void StatsCountGamesStarsAndTheBestStageAndTheBallWearsTheEquippedSkin()
+    {
+        Player.Start();
+        GameData data = GameData.Instance;
+        data.AddGameCount(2);
+        data.AddGameCount(2);
+        data.AddGetSatrCount(3);
+        Assert.Equal(4, PlayerPrefs.GetInt("GameCount", 0));
+        Assert.Equal(3, PlayerPrefs.GetInt("GetSatrCount", 0));
+
+        data.m_maxStage = 5;
+        data.SaveMaxStage();
+        data.m_maxStage = 3;
+        data.SaveMaxStage();
+        Assert.Equal(5, PlayerPrefs.GetInt("MaxStage", 0));
+        Assert.Equal(0, data.m_maxStage);
+
+        Assert.NotNull(Player.Find("ball0(Clone)/Egg"));
+        PlayerPrefs.SetInt("CurSkinID", 2);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("MainScene");
+        Player.Frame();
+        Assert.NotNull(Player.Find("ball2(Clone)/Egg"));
+        Assert.Null(Player.Find("ball0(Clone)"));
     }
 }

@@ -5,10 +5,11 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>A fresh start of the player: the engine, the preferences and every static of the game's scripts.</summary>
+/// <summary>Plays the engine's part for a test, as the example does.</summary>
 static class Player
 {
-    public static void Restart()
+    /// <summary>A fresh start of the player (engine, preferences and every static of the game's scripts), then MainScene.</summary>
+    public static void Start(RuntimePlatform platform = RuntimePlatform.Android)
     {
         EngineHost.Reset();
         foreach (Type t in typeof(GameData).Assembly.GetTypes())
@@ -19,5 +20,50 @@ static class Player
                 if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
             }
         }
+        Application.platform = platform;
+        Scenes.Register();
+        EngineHost.LoadScene("MainScene");
+        Frame();
     }
+
+    /// <summary>Runs frames of 1/30 s; a frame that loads a scene is followed by one more.</summary>
+    public static void Frame(int count = 1)
+    {
+        for (int i = 0; i < count; i++)
+        {
+            if (EngineHost.Frame(1f / 30f)) EngineHost.Frame(1f / 30f);
+        }
+    }
+
+    public static GameObject Find(string path) { return GameObject.Find(path); }
+
+    public static void Click(string path)
+    {
+        Assert.True(EngineHost.Click(Find(path)), path);
+        Frame();
+    }
+
+    public static void Toggle(string path)
+    {
+        Assert.True(EngineHost.Toggle(Find(path)), path);
+        Frame();
+    }
+
+    /// <summary>The Android side calls UnityCallJava, then a frame runs.</summary>
+    public static void Java(string method, string arg)
+    {
+        EngineHost.SendMessage("UnityCallJava", method, arg);
+        Frame();
+    }
+
+    public static T Private<T>(object target, string field)
+    {
+        return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+    }
+
+    public static float Alpha(string path) { return Find(path).GetComponent<CanvasGroup>().alpha; }
+
+    public static string Text(string path) { return Find(path).GetComponent<UnityEngine.UI.Text>().text; }
+
+    public static int Gold { get { return PlayerPrefs.GetInt("Gold", 50); } }
 }
