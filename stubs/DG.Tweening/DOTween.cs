@@ -131,8 +131,7 @@ namespace DG.Tweening
 
         private static float Delta(float from, float to)
         {
-            float d = ((to - from) % 360f + 540f) % 360f - 180f;
-            return d;
+            return ((to - from) % 360f + 540f) % 360f - 180f;
         }
 
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)

@@ -21,8 +21,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            if (obj is GameObject go) EngineHost.DestroyObject(go);
-            else if (obj is Component c) { c.m_destroyed = true; c.gameObject.m_components.Remove(c); }
+            EngineHost.DestroyObject((GameObject)obj);
         }
 
         public static void DontDestroyOnLoad(Object target)
