@@ -27,7 +27,7 @@ public static class Program
     }
 
     /// <summary>One frame; one more when it loaded a scene, so the new scene has started.</summary>
-    private static void Step()
+    public static void Step()
     {
         if (EngineHost.Frame(FrameTime)) EngineHost.Frame(FrameTime);
     }

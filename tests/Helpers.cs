@@ -26,13 +26,10 @@ static class Player
         Frame();
     }
 
-    /// <summary>Runs frames of 1/30 s; a frame that loads a scene is followed by one more.</summary>
+    /// <summary>Runs frames as the example does.</summary>
     public static void Frame(int count = 1)
     {
-        for (int i = 0; i < count; i++)
-        {
-            if (EngineHost.Frame(1f / 30f)) EngineHost.Frame(1f / 30f);
-        }
+        for (int i = 0; i < count; i++) Program.Step();
     }
 
     public static GameObject Find(string path) { return GameObject.Find(path); }

@@ -41,21 +41,20 @@ namespace UnityEngine
         /// <summary>Makes an object under parent (a root when null) and adds the components in order, as the editor would.</summary>
         public static GameObject Create(string name, Transform parent, params Type[] components)
         {
-            GameObject go = new GameObject(name, Array.IndexOf(components, typeof(RectTransform)) >= 0);
-            go.transform.parent = parent;
-            foreach (Type t in components)
-            {
-                if (t != typeof(RectTransform)) go.AddComponent(t);
-            }
-            return go;
+            return Make(name, go => go.transform.parent = parent, components);
         }
 
         /// <summary>Makes an asset object outside every scene; its children are made under it with Create.</summary>
         public static GameObject CreatePrefab(string name, params Type[] components)
         {
+            return Make(name, go => { s_roots.Remove(go); go.m_isPrefab = true; }, components);
+        }
+
+        /// <summary>Places the new object before its components are added, so none of them wakes outside the scene.</summary>
+        private static GameObject Make(string name, Action<GameObject> place, Type[] components)
+        {
             GameObject go = new GameObject(name, Array.IndexOf(components, typeof(RectTransform)) >= 0);
-            s_roots.Remove(go);
-            go.m_isPrefab = true;
+            place(go);
             foreach (Type t in components)
             {
                 if (t != typeof(RectTransform)) go.AddComponent(t);
