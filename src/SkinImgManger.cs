@@ -64,6 +64,10 @@ public class SkinImgManger : MonoBehaviour {
             // Alpha 0 hides the mark while keeping its object active.
             m_newMark.GetComponent<Image>().color = new Vector4(255, 255, 255, 0);
         }
+        else
+        {
+            m_newMark.GetComponent<Image>().color = new Vector4(255, 255, 255, 255);
+        }
         //当前皮肤ID
         int curSkinID = PlayerPrefs.GetInt("CurSkinID", 0);
         if (curSkinID != m_skinID)

@@ -59,6 +59,7 @@ public class ShopTests
         Assert.Equal(20, Player.Gold);
         Assert.Equal("open", PlayerPrefs.GetString("UnlockStatus7", ""));
         Assert.Equal("true", PlayerPrefs.GetString("NewItem7", ""));
+        Assert.Equal(255f, Player.Find("skinImg7/item/new").GetComponent<Image>().color.a);
         Assert.Equal("已拥有", Player.Text("skinTask"));
         Assert.Null(Player.Find("buyBtn"));
         Player.Click("useBtn");

@@ -23,6 +23,7 @@ namespace UnityEngine
 
         public void Play()
         {
+            if (clip == null) return;
             m_playing = true;
             m_startTime = Time.time;
             Debug.Log(string.Format("[{0}] play {1}{2}", Label, clip.name, loop ? " (loop)" : ""));
