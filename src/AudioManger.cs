@@ -18,7 +18,7 @@ public class AudioManger : MonoBehaviour {
         {
             if(_instance == null)
             {
-                _instance = new AudioManger();  
+                _instance = FindObjectOfType<AudioManger>();  
             }
             return _instance;
         }

@@ -14,11 +14,11 @@ public class DiamondLayer : MonoBehaviour {
     {
         get
         {
-            // Creating a MonoBehaviour with new gives an object not attached to any GameObject;
-            // the real instance is the one set in Awake.
+            // Before Awake has run, the scene's layer is looked up; the instance is the one set in
+            // Awake.
             if(_instance == null)
             {
-                _instance = new DiamondLayer();
+                _instance = FindObjectOfType<DiamondLayer>();
             }
             return _instance;
         }
@@ -83,8 +83,12 @@ public class DiamondLayer : MonoBehaviour {
     /// </summary>
     private void CreateAnimation()
     {
-        // A new sequence is built on every call and SetAutoKill(false) keeps each alive after
-        // finishing, so repeated calls pile up tweens.
+        // A new sequence is built on every call and SetAutoKill(false) keeps it alive after
+        // finishing, so the one before is killed first.
+        if (m_seq != null)
+        {
+            m_seq.Kill();
+        }
         m_seq = DOTween.Sequence();
         m_seq.Append(m_diaSprite.DOScale(1f, 0.5f)).
             Append(m_diaSprite.DOScale(0, 0.5f)).AppendCallback

@@ -15,7 +15,7 @@ public class EndlessGameCtrl : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new EndlessGameCtrl();
+                _instance = FindObjectOfType<EndlessGameCtrl>();
             }
             return _instance;
         }

@@ -13,7 +13,7 @@ public class EndlessReviveLayer : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new EndlessReviveLayer();
+                _instance = FindObjectOfType<EndlessReviveLayer>();
             }
             return _instance;
         }

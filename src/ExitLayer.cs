@@ -13,7 +13,7 @@ public class ExitLayer : MonoBehaviour {
         {
             if (_instance == null)
             {
-                _instance = new ExitLayer();
+                _instance = FindObjectOfType<ExitLayer>();
             }
             return _instance;
         }

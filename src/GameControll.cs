@@ -17,7 +17,7 @@ public class GameControll : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new GameControll();
+                _instance = FindObjectOfType<GameControll>();
             }
             return _instance;
         }

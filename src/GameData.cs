@@ -40,8 +40,8 @@ public class GameData : MonoBehaviour
     public GameObject[] m_skins; //皮肤数组
 
     /// <summary>
-    /// Returns the copy set in Awake; scripts that read it before that Awake has run do not get the
-    /// loaded tables.
+    /// Returns the copy set in Awake; scripts that read it before that Awake has run get the scene's
+    /// copy, whose tables are loaded in its Awake.
     /// </summary>
     public static GameData Instance //游戏数据单例
     {
@@ -49,7 +49,7 @@ public class GameData : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new GameData();
+                _instance = FindObjectOfType<GameData>();
             }
             return _instance;
         }

@@ -13,7 +13,7 @@ public class IconPush : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new IconPush();
+                _instance = FindObjectOfType<IconPush>();
             }
             return _instance;
         }

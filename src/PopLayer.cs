@@ -14,7 +14,7 @@ public class PopLayer : MonoBehaviour {
         {
             if (_instance == null)
             {
-                _instance = new PopLayer();
+                _instance = FindObjectOfType<PopLayer>();
             }
             return _instance;
         }

@@ -13,7 +13,7 @@ public class ReviveLayer : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new ReviveLayer();
+                _instance = FindObjectOfType<ReviveLayer>();
             }
             return _instance;
         }

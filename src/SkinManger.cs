@@ -47,7 +47,7 @@ public class SkinManger : MonoBehaviour
         {
             if (_instance == null)
             {
-                _instance = new SkinManger();
+                _instance = FindObjectOfType<SkinManger>();
             }
             return _instance;
         }

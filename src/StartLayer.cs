@@ -15,7 +15,7 @@ public class StartLayer : MonoBehaviour {
         {
             if (_instance == null)
             {
-                _instance = new StartLayer();
+                _instance = FindObjectOfType<StartLayer>();
             }
             return _instance;
         }

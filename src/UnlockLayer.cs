@@ -42,6 +42,9 @@ public class UnlockLayer : MonoBehaviour {
         
         //解锁界面左侧皮肤初始化
         skinID = SkinManger.Instance.m_curSkinID;
+        // 清除上一个皮肤的完成标记
+        m_skinTask.color = Color.black;
+        m_taskMark.SetActive(false);
         // 删除左侧物体
         if (m_skinImgParent.childCount > 0)
         {
@@ -99,7 +102,7 @@ public class UnlockLayer : MonoBehaviour {
             int gameLevel = PlayerPrefs.GetInt("GameLevel", 1) - 1;
             string gameLevelText = string.Format("{0}/{1}", gameLevel, skinData.UnlockConditions);
             m_skinTask.text = gameLevelText;
-            // The mark turns green once met, but it is only reset when the close button is used.
+            // The mark turns green once met; it is reset each time the layer opens.
             if (gameLevel >= skinData.UnlockConditions)
             {
                 m_taskMark.SetActive(true);

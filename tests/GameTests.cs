@@ -105,6 +105,19 @@ public class GameTests
         Assert.False(bgm.isPlaying);
     }
 
+    /// <summary>A script that plays a sound as it wakes, placed before AudioManger in the scene.</summary>
+    private class EarlySound : MonoBehaviour
+    {
+        void Awake() { AudioManger.Instance.OncePlay("star"); }
+    }
+
+    [Fact]
+    public void ASoundPlayedBeforeAudioMangerWakesPlaysOnTheScenesSource()
+    {
+        Player.Start(RuntimePlatform.Android, typeof(EarlySound));
+        Assert.Equal("star", Source("m_audioSource").clip.name);
+    }
+
     [Fact]
     public void UnknownClipsPlayNothingAndABusyMainSourceHandsOverToTheAssist()
     {

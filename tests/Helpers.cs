@@ -8,8 +8,8 @@ using Xunit;
 /// <summary>Plays the engine's part for a test, as the example does.</summary>
 static class Player
 {
-    /// <summary>A fresh start of the player (engine, preferences and every static of the game's scripts), then MainScene.</summary>
-    public static void Start(RuntimePlatform platform = RuntimePlatform.Android)
+    /// <summary>A fresh start of the player (engine, preferences and every static of the game's scripts), then MainScene, with the script first placed before all of its objects.</summary>
+    public static void Start(RuntimePlatform platform = RuntimePlatform.Android, Type first = null)
     {
         EngineHost.Reset();
         foreach (Type t in typeof(GameData).Assembly.GetTypes())
@@ -22,6 +22,11 @@ static class Player
         }
         Application.platform = platform;
         Scenes.Register();
+        if (first != null)
+        {
+            MethodInfo build = typeof(Scenes).GetMethod("BuildMainScene", BindingFlags.NonPublic | BindingFlags.Static);
+            EngineHost.RegisterScene("MainScene", () => { EngineHost.Create(first.Name, null, first); build.Invoke(null, null); });
+        }
         EngineHost.LoadScene("MainScene");
         Frame();
     }

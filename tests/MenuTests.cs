@@ -33,6 +33,7 @@ public class MenuTests
         Player.Click("StartBtnEndless");
         Assert.NotNull(Player.Find("EndlessGameCtrl"));
         Assert.Null(Player.Find("StartLayer"));
+        Assert.True(StartLayer.Instance == null);
         Assert.Equal(GameData.GameMode.EndlessMode, GameData.Instance.m_gameMode);
         Assert.Contains("TJCustomEvent(zltq_tap_home, unlimited)", AndroidActivity.Calls);
         Assert.Equal("bgmEndless", Source("m_audioSourceBGM").clip.name);

@@ -11,6 +11,15 @@ public class ShopTests
         Player.Click("skinImg" + skinID + "/item");
     }
 
+    /// <summary>Opens the unlock layer on a skin, as a click on its item does, and checks its progress text.</summary>
+    private static void ShowUnlockLayer(int skinID, string task)
+    {
+        SkinManger.Instance.m_curSkinID = skinID;
+        SkinManger.Instance.SetUnlockLayerActive(true);
+        Player.Frame();
+        Assert.Equal(task, Player.Text("skinTask"));
+    }
+
     private static bool Active(string path) { return Player.Find(path) != null; }
 
     [Fact]
@@ -93,23 +102,23 @@ public class ShopTests
         PlayerPrefs.SetInt("GetSatrCount", 6);
         string[] expected = { "已拥有", "2/5", "2/10", "4/10", "2/5", "50/100", "6/20", "未拥有" };
         Player.Click("SkinBtn");
+        SkinManger.Instance.m_curSkin = Player.Find("skinImg0");
         for (int id = 0; id < expected.Length; id++)
         {
-            SkinManger.Instance.m_curSkin = Player.Find("skinImg0");
-            SkinManger.Instance.m_curSkinID = id;
-            SkinManger.Instance.SetUnlockLayerActive(true);
-            Player.Frame();
-            Assert.Equal(expected[id], Player.Text("skinTask"));
+            ShowUnlockLayer(id, expected[id]);
             Assert.Equal(id > 0 && id < 7, Active("playBtn"));
             Player.Click("unlockCloseBtn");
         }
         PlayerPrefs.SetInt("GameLevel", 6);
-        SkinManger.Instance.m_curSkinID = 1;
-        SkinManger.Instance.SetUnlockLayerActive(true);
-        Player.Frame();
-        Assert.Equal("5/5", Player.Text("skinTask"));
+        ShowUnlockLayer(1, "5/5");
         Assert.Equal(Color.green, Player.Find("skinTask").GetComponent<Text>().color);
         Assert.True(Active("taskMark"));
+
+        // Left the way the play buttons leave it, the layer shows the next skin's unmet progress plainly.
+        SkinManger.Instance.SetUnlockLayerActive(false);
+        ShowUnlockLayer(2, "5/10");
+        Assert.Equal(Color.black, Player.Find("skinTask").GetComponent<Text>().color);
+        Assert.False(Active("taskMark"));
     }
 
     [Fact]

@@ -24,6 +24,9 @@ namespace DG.Tweening
 
         internal virtual bool TargetDestroyed { get { return !ReferenceEquals(m_target, null) && m_target == null; } }
 
+        /// <summary>Stops the tween where it is; it never completes.</summary>
+        public void Kill() { DOTween.s_playing.Remove(this); }
+
         internal virtual void Restart() { m_begun = false; m_elapsed = 0; }
 
         /// <summary>Runs dt seconds: the time left over once it has completed, else -1.</summary>

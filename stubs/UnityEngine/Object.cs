@@ -30,6 +30,16 @@ namespace UnityEngine
             go.transform.root.gameObject.m_dontDestroy = true;
         }
 
+        /// <summary>The first component of type T on an active object of the loaded scenes, woken or not; null when there is none.</summary>
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            foreach (GameObject go in EngineHost.SceneObjects())
+            {
+                if (go.activeInHierarchy && go.GetComponent<T>() is T t) return t;
+            }
+            return null;
+        }
+
         public static T Instantiate<T>(T original) where T : Object { return Instantiate(original, null); }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
