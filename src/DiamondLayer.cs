@@ -6,7 +6,7 @@ public class DiamondLayer : MonoBehaviour {
 
     private static DiamondLayer _instance;
     private Text m_goldText;
-    private CanvasGroup m_canvasGroop;
+    private CanvasGroup m_canvasGroup;
     private RectTransform m_diaSprite;
     private Sequence m_seq;
 
@@ -35,7 +35,7 @@ public class DiamondLayer : MonoBehaviour {
         // it throws.
         m_goldText = transform.Find("diaImage/diaNum").GetComponent<Text>();
         m_goldText.text = GoldManager.Instance.GetGold().ToString();
-        m_canvasGroop = transform.GetComponent<CanvasGroup>();
+        m_canvasGroup = transform.GetComponent<CanvasGroup>();
         m_diaSprite = transform.Find("DiaSprite").GetComponent<RectTransform>();
        
     }
@@ -56,19 +56,19 @@ public class DiamondLayer : MonoBehaviour {
         if(display)
         {
             // The group is fetched lazily because this can be called before Start has cached it.
-            if(m_canvasGroop == null)
+            if(m_canvasGroup == null)
             {
-                m_canvasGroop = transform.GetComponent<CanvasGroup>();
+                m_canvasGroup = transform.GetComponent<CanvasGroup>();
             }
-            m_canvasGroop.alpha = 1;          
+            m_canvasGroup.alpha = 1;          
         }
         else
         {
-            if (m_canvasGroop == null)
+            if (m_canvasGroup == null)
             {
-                m_canvasGroop = transform.GetComponent<CanvasGroup>();
+                m_canvasGroup = transform.GetComponent<CanvasGroup>();
             }
-            m_canvasGroop.alpha = 0;
+            m_canvasGroup.alpha = 0;
         }
         
     }

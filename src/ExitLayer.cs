@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class ExitLayer : MonoBehaviour {
     private static ExitLayer _instance;
-    private CanvasGroup m_reviveCG;
+    private CanvasGroup m_canvasGroup;
     private Button m_continueBtn;
     private Button m_exitBtn;
 
@@ -27,7 +27,7 @@ public class ExitLayer : MonoBehaviour {
     void Start () {
         // Buttons are found by global name, so only one object in the scene may be called
         // btnContinue or btnExit.
-        m_reviveCG = transform.GetComponent<CanvasGroup>();
+        m_canvasGroup = transform.GetComponent<CanvasGroup>();
 
         m_continueBtn = GameObject.Find("btnContinue").GetComponent<Button>();
         m_continueBtn.onClick.AddListener(OnContinueBtnClick);
@@ -52,9 +52,9 @@ public class ExitLayer : MonoBehaviour {
     public void SetLayerShowOrHide(int alpha, bool isShow)
     {
         // Alpha is an int here, so callers can only pass fully shown (1) or fully hidden (0).
-        m_reviveCG.alpha = alpha;
-        m_reviveCG.interactable = isShow;
-        m_reviveCG.blocksRaycasts = isShow;
+        m_canvasGroup.alpha = alpha;
+        m_canvasGroup.interactable = isShow;
+        m_canvasGroup.blocksRaycasts = isShow;
     }
 
 }

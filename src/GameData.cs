@@ -133,9 +133,9 @@ public class GameData : MonoBehaviour
     /// 设置层级的显示和隐藏
     /// </summary>
     /// <param name="CG"></param>
-    public void SetLayerShowOrHide(CanvasGroup CG, int aplpha, bool isShow)
+    public void SetLayerShowOrHide(CanvasGroup CG, int alpha, bool isShow)
     {
-        CG.alpha = aplpha;
+        CG.alpha = alpha;
         CG.interactable = isShow;
         CG.blocksRaycasts = isShow;
     }
@@ -153,7 +153,7 @@ public class GameData : MonoBehaviour
     /// <summary>
     /// 当获得星星的时候，累计获得星星的个数
     /// </summary>
-    public void AddGetSatrCount(int num)
+    public void AddGetStarCount(int num)
     {
         int temp = PlayerPrefs.GetInt("GetSatrCount", 0) + num;
         PlayerPrefs.SetInt("GetSatrCount", temp);

@@ -43,11 +43,11 @@ public class SkinImgManger : MonoBehaviour {
     private void SkinAttributeInit()
     {
         //解锁状态
-        string UnlockStatus = string.Format("UnlockStatus{0}", m_skinID);
-        string unlockStatus = PlayerPrefs.GetString(UnlockStatus, "close");
+        string unlockStatusKey = string.Format("UnlockStatus{0}", m_skinID);
+        string unlockStatus = PlayerPrefs.GetString(unlockStatusKey, "close");
         //新物品状态
-        string NewStatus = string.Format("NewItem{0}", m_skinID);
-        string newStatus = PlayerPrefs.GetString(NewStatus, "false");
+        string newStatusKey = string.Format("NewItem{0}", m_skinID);
+        string newStatus = PlayerPrefs.GetString(newStatusKey, "false");
 
         // 第一个默认开启
         if (m_skinID == 0)

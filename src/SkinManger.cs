@@ -8,7 +8,7 @@ public class SkinManger : MonoBehaviour
     // 单例
     private static SkinManger _instance;
     // 皮肤显示隐藏
-    private CanvasGroup m_gameOverCG;
+    private CanvasGroup m_canvasGroup;
     // 左侧ScrollView的Content
     public RectTransform m_levelContent;
     // 中间ScrollView的Content
@@ -61,10 +61,10 @@ public class SkinManger : MonoBehaviour
     void Start ()
     {
         // 组件初始化
-        m_gameOverCG = GetComponent<CanvasGroup>();
+        m_canvasGroup = GetComponent<CanvasGroup>();
 
         // The shop starts hidden and non-interactive until ShowLayer is called.
-        GameData.Instance.SetLayerShowOrHide(m_gameOverCG, 0, false);
+        GameData.Instance.SetLayerShowOrHide(m_canvasGroup, 0, false);
         // 类型按钮初始化
         m_passLevelToggle = GameObject.Find("passLevelToggle").GetComponent<Toggle>();
         m_passLevelToggle.onValueChanged.AddListener(OnPassLevelToggleClick);
@@ -221,7 +221,7 @@ public class SkinManger : MonoBehaviour
     /// </summary>
     public void ShowLayer()
     {      
-        GameData.Instance.SetLayerShowOrHide(m_gameOverCG, 1, true);
+        GameData.Instance.SetLayerShowOrHide(m_canvasGroup, 1, true);
         // Every list is scrolled back to its start when the shop opens, so no earlier scroll
         // offset is kept.
         m_levelContent.anchoredPosition = new Vector2(3, 0);
@@ -234,7 +234,7 @@ public class SkinManger : MonoBehaviour
     /// </summary>
     public void OnCloseBtnClick()
     {
-        GameData.Instance.SetLayerShowOrHide(m_gameOverCG, 0, false);      
+        GameData.Instance.SetLayerShowOrHide(m_canvasGroup, 0, false);      
     }
 
     /// <summary>

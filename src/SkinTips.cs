@@ -29,14 +29,14 @@ public class SkinTips : MonoBehaviour
 
     private int GetNewItemCount() //获取NewItem的数量
     {
-        int lenth = GameData.Instance.m_dataSD.Length;
+        int length = GameData.Instance.m_dataSD.Length;
 
         string newItem = string.Empty;
         string isNewItem = string.Empty;
 
         m_newItemCount = 0;
         // Begins at 1 to match the keys GameData writes, since skin 0 never gets a NewItem flag.
-        for (int i = 1; i < lenth; i++)
+        for (int i = 1; i < length; i++)
         {
             newItem = string.Format("NewItem{0}", i);
             isNewItem = PlayerPrefs.GetString(newItem, "false");

@@ -39,8 +39,8 @@ public class StartLayer : MonoBehaviour {
     private GameObject m_setBg;
 
     private Image m_iamge;
-    private Image m_soundIamge;
-    private Image m_musicIamge;
+    private Image m_soundImage;
+    private Image m_musicImage;
     private bool m_isOpenSound = true;
     private bool m_isOpenMusic = true;
 
@@ -83,8 +83,8 @@ public class StartLayer : MonoBehaviour {
         m_scoreTxt.text = "" +  PlayerPrefs.GetInt("HightestScore", 0);
         m_setBg = GameObject.Find("setBg");
 
-        m_soundIamge = m_soundBtn.GetComponent<Image>();
-        m_musicIamge = m_musicBtn.GetComponent<Image>();
+        m_soundImage = m_soundBtn.GetComponent<Image>();
+        m_musicImage = m_musicBtn.GetComponent<Image>();
 
         // When GameData says the menu should not show, it is hidden at once. The saved music and
         // sound states are still applied below.
@@ -92,7 +92,7 @@ public class StartLayer : MonoBehaviour {
         {
             CloseStartLayer();
         }
-        InitMusicAndSoundBtnSattus();
+        InitMusicAndSoundBtnStatus();
     }
 
     void Update()
@@ -100,7 +100,7 @@ public class StartLayer : MonoBehaviour {
         // Escape is handled only while the menu is shown.
         if (GameData.Instance.m_isShowStartLayer)
         {
-            getKeyboardEcs();
+            getKeyboardEsc();
         }
     }
 
@@ -132,22 +132,22 @@ public class StartLayer : MonoBehaviour {
     }
 
     void OnSettingBtnClick() {
-        RectTransform gameObj = m_settingBtn.GetComponent<RectTransform>();
-        RectTransform Rect = m_setBg.GetComponent<RectTransform>();
+        RectTransform settingBtnRect = m_settingBtn.GetComponent<RectTransform>();
+        RectTransform setBgRect = m_setBg.GetComponent<RectTransform>();
 
         // The panel opens by scaling X from 0 to 1 while the button turns 180 degrees. The flag
         // flips at once, so a click during the animation starts the reverse.
         if (m_isSetBgopen)
         {
-            gameObj.DORotate(new Vector3(0, 0, 0), m_rotateTime);
-            Rect.DOScaleX(0, m_rotateTime);
+            settingBtnRect.DORotate(new Vector3(0, 0, 0), m_rotateTime);
+            setBgRect.DOScaleX(0, m_rotateTime);
 
             m_isSetBgopen = false;
         }
         else
         {
-            Rect.DOScaleX(1, m_rotateTime);
-            gameObj.DORotate(new Vector3(0, 0, 180), m_rotateTime);
+            setBgRect.DOScaleX(1, m_rotateTime);
+            settingBtnRect.DORotate(new Vector3(0, 0, 180), m_rotateTime);
 
             m_isSetBgopen = true;
         }
@@ -171,7 +171,7 @@ public class StartLayer : MonoBehaviour {
             AudioManger.Instance.SetMusicMute(true);
             m_isOpenMusic = false;
             // Sprites load from a Resources folder. A wrong path gives a null sprite.
-            m_musicIamge.sprite = Resources.Load("UI/Setting/musicBtnP", typeof(Sprite)) as Sprite;
+            m_musicImage.sprite = Resources.Load("UI/Setting/musicBtnP", typeof(Sprite)) as Sprite;
 
             // MusicStatus 1 means muted and 0 means on. A missing key reads as 0, so music starts
             // on.
@@ -180,7 +180,7 @@ public class StartLayer : MonoBehaviour {
         else {
             AudioManger.Instance.SetMusicMute(false);
             m_isOpenMusic = true;
-            m_musicIamge.sprite = Resources.Load("UI/Setting/musicBtnN", typeof(Sprite)) as Sprite;
+            m_musicImage.sprite = Resources.Load("UI/Setting/musicBtnN", typeof(Sprite)) as Sprite;
 
             PlayerPrefs.SetInt("MusicStatus",0);
         }
@@ -191,20 +191,20 @@ public class StartLayer : MonoBehaviour {
         {
             AudioManger.Instance.SetAudioMute(true);
             m_isOpenSound = false;
-            m_soundIamge.sprite = Resources.Load("UI/Setting/soundBtnP", typeof(Sprite)) as Sprite;
+            m_soundImage.sprite = Resources.Load("UI/Setting/soundBtnP", typeof(Sprite)) as Sprite;
 
             PlayerPrefs.SetInt("SoundStatus", 1);
         }
         else {
             AudioManger.Instance.SetAudioMute(false);
             m_isOpenSound = true;
-            m_soundIamge.sprite = Resources.Load("UI/Setting/soundBtnN", typeof(Sprite)) as Sprite;
+            m_soundImage.sprite = Resources.Load("UI/Setting/soundBtnN", typeof(Sprite)) as Sprite;
 
             PlayerPrefs.SetInt("SoundStatus", 0);
         }
     }
 
-    void getKeyboardEcs() {
+    void getKeyboardEsc() {
         if (Input.GetKeyDown(KeyCode.Escape))
         {
             // On Windows the game's own exit layer is shown. Other platforms besides Android
@@ -236,31 +236,31 @@ public class StartLayer : MonoBehaviour {
     /// Restores both toggles from PlayerPrefs using the same 1/0 mapping the click handlers write,
     /// so the choice survives restarts.
     /// </summary>
-    void InitMusicAndSoundBtnSattus() {
-        int musicStutus = PlayerPrefs.GetInt("MusicStatus",0);
-        if (musicStutus == 1)
+    void InitMusicAndSoundBtnStatus() {
+        int musicStatus = PlayerPrefs.GetInt("MusicStatus",0);
+        if (musicStatus == 1)
         {
             AudioManger.Instance.SetMusicMute(true);
             m_isOpenMusic = false;
-            m_musicIamge.sprite = Resources.Load("UI/Setting/musicBtnP", typeof(Sprite)) as Sprite;
+            m_musicImage.sprite = Resources.Load("UI/Setting/musicBtnP", typeof(Sprite)) as Sprite;
         }
         else {
             AudioManger.Instance.SetMusicMute(false);
             m_isOpenMusic = true;
-            m_musicIamge.sprite = Resources.Load("UI/Setting/musicBtnN", typeof(Sprite)) as Sprite;
+            m_musicImage.sprite = Resources.Load("UI/Setting/musicBtnN", typeof(Sprite)) as Sprite;
         }
 
-        int soundStutus = PlayerPrefs.GetInt("SoundStatus", 0);
-        if (soundStutus == 1)
+        int soundStatus = PlayerPrefs.GetInt("SoundStatus", 0);
+        if (soundStatus == 1)
         {
             AudioManger.Instance.SetAudioMute(true);
             m_isOpenSound = false;
-            m_soundIamge.sprite = Resources.Load("UI/Setting/soundBtnP", typeof(Sprite)) as Sprite;
+            m_soundImage.sprite = Resources.Load("UI/Setting/soundBtnP", typeof(Sprite)) as Sprite;
         }
         else {
             AudioManger.Instance.SetAudioMute(false);
             m_isOpenSound = true;
-            m_soundIamge.sprite = Resources.Load("UI/Setting/soundBtnN", typeof(Sprite)) as Sprite;
+            m_soundImage.sprite = Resources.Load("UI/Setting/soundBtnN", typeof(Sprite)) as Sprite;
         }
     }
 }

@@ -158,9 +158,9 @@ public class UnlockLayer : MonoBehaviour {
         {
             m_skinTask.text = "未拥有";
             m_skinTask.color = Color.black;
-            string diaTaskText = string.Format("UnlockStatus{0}", skinID);
+            string unlockStatusKey = string.Format("UnlockStatus{0}", skinID);
             // Only the value "open" counts as owned.
-            string unlockStatus = PlayerPrefs.GetString(diaTaskText, "false");
+            string unlockStatus = PlayerPrefs.GetString(unlockStatusKey, "false");
             if (unlockStatus == "open")
             {
                 m_skinTask.text = "已拥有";
@@ -195,8 +195,8 @@ public class UnlockLayer : MonoBehaviour {
         else
         {
             //解锁界面右侧状态初始化
-            string UnlockStatus = string.Format("UnlockStatus{0}", skinID);
-            string unlockStatus = PlayerPrefs.GetString(UnlockStatus, "close");
+            string unlockStatusKey = string.Format("UnlockStatus{0}", skinID);
+            string unlockStatus = PlayerPrefs.GetString(unlockStatusKey, "close");
             
 
             if (unlockStatus == "open")
@@ -266,12 +266,12 @@ public class UnlockLayer : MonoBehaviour {
             //减少金币数量
             GoldManager.Instance.DecreaseGold(diaNum);
             //更新解锁状态
-            string UnlockStatus = string.Format("UnlockStatus{0}", skinID);
-            PlayerPrefs.SetString(UnlockStatus, "open");
+            string unlockStatusKey = string.Format("UnlockStatus{0}", skinID);
+            PlayerPrefs.SetString(unlockStatusKey, "open");
             // 新物品设置新手标记
-            string NewStatus = string.Format("NewItem{0}", skinID);
+            string newStatusKey = string.Format("NewItem{0}", skinID);
             // Marks the purchase as new so the shop shows the New badge until it is equipped.
-            PlayerPrefs.SetString(NewStatus, "true");
+            PlayerPrefs.SetString(newStatusKey, "true");
             // 购买完成以后更新显示按钮
             m_useBtn.gameObject.SetActive(true);
             m_buyBtn.gameObject.SetActive(false);
@@ -292,8 +292,8 @@ public class UnlockLayer : MonoBehaviour {
         //设置皮肤
         GameData.Instance.InitSkin();
         // 不再是新物品
-        string NewStatus = string.Format("NewItem{0}", skinID);
-        PlayerPrefs.SetString(NewStatus, "false");
+        string newStatusKey = string.Format("NewItem{0}", skinID);
+        PlayerPrefs.SetString(newStatusKey, "false");
         // 设置按钮状态
         m_useBtn.gameObject.SetActive(false);
         // Reloading the main scene applies the new skin and rebuilds every layer.

@@ -47,7 +47,7 @@ public class DataAndGoldTests
         GameData data = GameData.Instance;
         data.AddGameCount(2);
         data.AddGameCount(2);
-        data.AddGetSatrCount(3);
+        data.AddGetStarCount(3);
         Assert.Equal(4, PlayerPrefs.GetInt("GameCount", 0));
         Assert.Equal(3, PlayerPrefs.GetInt("GetSatrCount", 0));
 
