@@ -146,8 +146,7 @@ public class GameData : MonoBehaviour
     public void AddGameCount(int num)
     {
         // Adds to the stored total, so num can be any step, including a negative one.
-        int temp = PlayerPrefs.GetInt("GameCount", 0) + num;
-        PlayerPrefs.SetInt("GameCount", temp);
+        PlayerPrefs.SetInt("GameCount", PlayerPrefs.GetInt("GameCount", 0) + num);
     }
 
     /// <summary>
@@ -155,8 +154,7 @@ public class GameData : MonoBehaviour
     /// </summary>
     public void AddGetStarCount(int num)
     {
-        int temp = PlayerPrefs.GetInt("GetSatrCount", 0) + num;
-        PlayerPrefs.SetInt("GetSatrCount", temp);
+        PlayerPrefs.SetInt("GetSatrCount", PlayerPrefs.GetInt("GetSatrCount", 0) + num);
     }
 
     /// <summary>

@@ -148,7 +148,7 @@ public class SkinManger : MonoBehaviour
         {
             //实例化
             string objName = string.Format("skinImg{0}", item.SkinID);
-            GameObject tempObj = Object.Instantiate(m_skinImg, rectTransform) as GameObject;
+            GameObject tempObj = Object.Instantiate(m_skinImg, rectTransform);
             tempObj.name = objName;
             // 给实力化的物体加载图片
             string path = string.Format("UI/Skin/skin{0}", item.SkinID);

@@ -38,7 +38,6 @@ public class StartLayer : MonoBehaviour {
     private bool m_isSetBgopen = false;
     private GameObject m_setBg;
 
-    private Image m_iamge;
     private Image m_soundImage;
     private Image m_musicImage;
     private bool m_isOpenSound = true;

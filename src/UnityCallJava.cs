@@ -241,8 +241,7 @@ public class UnityCallJava : MonoBehaviour
     {
         if (this.m_curActivity != null)
         {
-            int isFlag = m_curActivity.Call<int>("getGiftCtrlFlagUse", giftId);
-            return isFlag;
+            return m_curActivity.Call<int>("getGiftCtrlFlagUse", giftId);
         }
 
         // Without an activity the flag is always 0.
@@ -354,8 +353,7 @@ public class UnityCallJava : MonoBehaviour
     {
         if (this.m_curActivity != null)
         {
-            bool isFlag = this.m_curActivity.Call<bool>("isMoreGameBtn");
-            return isFlag;
+            return this.m_curActivity.Call<bool>("isMoreGameBtn");
         }
 
         return false;

@@ -51,7 +51,7 @@ public class UnlockLayer : MonoBehaviour {
             Destroy(m_skinImgParent.GetChild(0).gameObject);
         }
         // 实例化物体
-        m_skin = Instantiate(SkinManger.Instance.m_curSkin, m_skinImgParent) as GameObject;
+        m_skin = Instantiate(SkinManger.Instance.m_curSkin, m_skinImgParent);
         ShowLayerInit(m_skin);
     }
 
